@@ -1,4 +1,3 @@
-using DG.Tweening;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -191,15 +190,15 @@ public class UpdaterManager : MonoBehaviour
     #endregion
     #endregion
 
-    public int canClose
+    public CanClose canClose
     {
         get
         {
             if (state == State.Downloading)
-                return 1;
+                return CanClose.Download;
             if (state == State.Installing)
-                return 2;
-            return 0;
+                return CanClose.Install;
+            return CanClose.No;
         }
     }
 
@@ -1156,14 +1155,14 @@ public class UpdaterManager : MonoBehaviour
     {
         DialogPopup.Type cancel = DialogPopup.Type.Nothing;
         UnityEngine.Events.UnityAction a = null;
-        if(canClose==1)
+        if(canClose == CanClose.Download)
         {
             cancel = DialogPopup.Type.CancelDownload;
             a = CancelDownload;
         }
         else
         {
-            if (canClose == 2)
+            if (canClose == CanClose.Install)
             {
                 cancel = DialogPopup.Type.CancelInstall;
                 a = CancelInstallation;
@@ -1211,6 +1210,7 @@ public class UpdaterManager : MonoBehaviour
     [System.Serializable] public class StateEvent : UnityEngine.Events.UnityEvent<UpdaterManager.State> { }
     [System.Serializable] public class BoolEvent : UnityEngine.Events.UnityEvent<bool> { }
 
+    public enum CanClose { No = 0, Download = 1, Install = 2 }
     public enum State { NoConnexion = 0, Connecting = 1, Unavailable = 2, Uninstalled = 3, Updated = 4, Obsolete = 5, Downloading = 6, Installing = 7, Downloaded = 8, Beta = 9, Error = 10 }
     #endregion
 }

@@ -1,0 +1,31 @@
+using Xunit;
+
+public class VersionTests
+{
+    [Fact]
+    public void ReadsThreeAndFourPartNumbers()
+    {
+        Version v = Version.CreateFromFullNumber("4.6.5");
+        Assert.Equal((4, 6, 5f, 0), (v.num1, v.num2, v.num3, v.num4));
+        Version build = Version.CreateFromFullNumber("4.6.5.2");
+        Assert.Equal(2, build.num4);
+        Assert.Equal("4.6.5", build.niceNumber());
+        Assert.Equal("4.6.5 [ build 2 ]", build.niceNumber(false));
+    }
+
+    [Fact]
+    public void ComparesPartByPart()
+    {
+        Assert.True(Version.CreateFromFullNumber("4.6.5") < Version.CreateFromFullNumber("4.10.0"));
+        Assert.True(Version.CreateFromFullNumber("4.6.5.2") > Version.CreateFromFullNumber("4.6.5.1"));
+        Assert.True(Version.CreateFromFullNumber("4.6.5") == Version.CreateFromFullNumber("4.6.5.0"));
+        Assert.False(Version.CreateFromFullNumber("5.0.0") <= Version.CreateFromFullNumber("4.9.9"));
+    }
+
+    [Fact]
+    public void AnEmptyOrUnknownNumberIsZero()
+    {
+        Assert.True(Version.CreateFromFullNumber("") == new Version(-1, 0, 0f, 0));
+        Assert.True(Version.CreateFromFullNumber("7") == new Version(0, 0, 0f, 0));
+    }
+}
