@@ -19,6 +19,13 @@ public class Launch : IDisposable
     public readonly string folder = Path.Combine(Path.GetTempPath(), "launcher-test-" + Guid.NewGuid().ToString("N"));
     public readonly Server server = new Server();
     public Scene scene;
+    /// <summary>Every state the manager takes, in order.</summary>
+    public readonly List<UpdaterManager.State> states = new List<UpdaterManager.State>();
+    /// <summary>What the launcher and its stand-ins print while the test runs.</summary>
+    public readonly StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+    /// <summary>The data folder's and version file's names as UpdaterManager builds them (Decrypt's stand-in hands them back as written).</summary>
+    public const string DataFolder = "QO{a}1lxdl$hGr>BwiOzx5", VersionFile = DataFolder + "jjntJ o{a";
     public UpdaterManager manager => scene.manager;
     public string Status => scene.Screen().GetValueOrDefault("Game/Status");
 
@@ -33,6 +40,7 @@ public class Launch : IDisposable
         Environment.SetEnvironmentVariable(UnityEngine.Networking.UnityWebRequest.ServerVariable, server.address);
         if (sheet != null)
             server.Sheet(sheet);
+        Console.SetOut(TextWriter.Synchronized(output));
         Localization.language = "en";
         KolossusVersionManager.launcherDisabled = false;
         foreach (string field in new[] { "ums", "skipCanClose", "lastRefresh", "_closeAfterPlay" })
@@ -42,9 +50,19 @@ public class Launch : IDisposable
         }
     }
 
+    public string GamePath(Game game = Game.IFSCL) => Path.Combine(folder, "app", game.ToString());
+
+    /// <summary>Lays an installed game: its data folder and its version file.</summary>
+    public void Installed(string version, Game game = Game.IFSCL)
+    {
+        Directory.CreateDirectory(Path.Combine(GamePath(game), game + DataFolder));
+        File.WriteAllText(Path.Combine(GamePath(game), game + VersionFile), version);
+    }
+
     public Launch Start()
     {
         scene = Scene.Build();
+        manager.updateStateCallback.AddListener(states.Add);
         Host.Frame(1 / 60f);
         Host.Focus(true);
         return this;
@@ -78,6 +96,7 @@ public class Launch : IDisposable
     public void Dispose()
     {
         Host.Reset();
+        Console.SetOut(console);
         server.Dispose();
         Directory.SetCurrentDirectory(Path.GetTempPath());
         try { Directory.Delete(folder, true); } catch (IOException) { }

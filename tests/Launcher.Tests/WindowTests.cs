@@ -58,12 +58,14 @@ public class WindowTests
         using Launch launch = Offline();
         launch.RunUntil(() => launch.manager.state == UpdaterManager.State.NoConnexion, "no connection");
         launch.Run(6);
+        launch.states.Clear();
         launch.Do("click Refresh");
-        Assert.Equal(UpdaterManager.State.Connecting, launch.manager.state);
+        Assert.Equal(UpdaterManager.State.Connecting, launch.states[0]);
         Assert.False(launch.Shown("Game/Refresh"));
         launch.RunUntil(() => launch.manager.state == UpdaterManager.State.NoConnexion, "no connection");
+        launch.states.Clear();
         launch.Do("key F5");
-        launch.RunUntil(() => launch.manager.state == UpdaterManager.State.Connecting, "F5's check");
+        launch.RunUntil(() => launch.states.Contains(UpdaterManager.State.Connecting), "F5's check");
     }
 
     [Fact]
