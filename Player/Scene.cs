@@ -108,16 +108,19 @@ public class Scene
         return scene;
     }
 
-    /// <summary>The popup shown, if any: while one is, only its buttons and field can be used.</summary>
-    GameObject Front => new[] { dialog.gameObject, password.gameObject }.FirstOrDefault(g => g.activeInHierarchy) ?? root;
+    /// <summary>The dialog, while it is shown, takes every click; else the password popup's buttons come first.</summary>
+    IEnumerable<T> Front<T>() => dialog.gameObject.activeInHierarchy ? dialog.GetComponentsInChildren<T>()
+        : password.GetComponentsInChildren<T>().Concat(root.GetComponentsInChildren<T>());
 
     static string Label(Button button) => button.GetComponentInChildren<TMP_Text>().text is string label && label != "" ? label : button.gameObject.name;
 
-    /// <summary>Clicks a shown, usable button by its name or label; false when there is none.</summary>
+    static bool Named(Button button, string name) =>
+        new[] { Path(button.gameObject), "/" + Label(button) }.Any(n => ("/" + n).EndsWith("/" + name, System.StringComparison.OrdinalIgnoreCase));
+
+    /// <summary>Clicks a shown, usable button by its name, path or label; false when there is none.</summary>
     public bool Click(string name)
     {
-        Button button = Front.GetComponentsInChildren<Button>().FirstOrDefault(b => b.gameObject.activeInHierarchy && b.interactable
-            && (string.Equals(b.gameObject.name, name, System.StringComparison.OrdinalIgnoreCase) || string.Equals(Label(b), name, System.StringComparison.OrdinalIgnoreCase)));
+        Button button = Front<Button>().FirstOrDefault(b => b.gameObject.activeInHierarchy && b.interactable && Named(b, name));
         if (button == null)
             return false;
         try
@@ -135,7 +138,7 @@ public class Scene
     /// <summary>Types into the shown input field; false when there is none.</summary>
     public bool Type(string text)
     {
-        TMP_InputField field = Front.GetComponentsInChildren<TMP_InputField>().FirstOrDefault(f => f.gameObject.activeInHierarchy);
+        TMP_InputField field = Front<TMP_InputField>().FirstOrDefault(f => f.gameObject.activeInHierarchy);
         if (field != null)
             field.text = text;
         return field != null;

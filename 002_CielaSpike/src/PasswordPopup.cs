@@ -27,6 +27,15 @@ public class PasswordPopup : MonoBehaviour
         gameObject.SetActive(true);
     }
 
+    /// <summary>
+    /// Closes once the installation that asked is over or cancelled.
+    /// </summary>
+    private void Update()
+    {
+        if (manager != null && manager.state != UpdaterManager.State.Installing)
+            gameObject.SetActive(false);
+    }
+
     public void Check()
     {
         gameObject.SetActive(false);

@@ -430,16 +430,16 @@ public class UpdaterManager : MonoBehaviour
         Debug.Log("Download finished at: " + downloadPercentage + "% " + (downloadBytes / 1048576) + "MB (" + downloadBytes + " bytes) / " + (downloadSize / 1048576) + "MB (" + downloadSize + " bytes) after " + (System.DateTime.Now - downloadStart).ToHMSString());
         if (req.responseCode != 200) // Verification of server HTTP response
         {
+            errorCode = req.responseCode.ToString();
             state = State.Error;
             Debug.LogError("The HTTP request returned an error code: " + req.responseCode);
-            errorCode = req.responseCode.ToString();
             yield break;
         }
         else if (!string.IsNullOrEmpty(req.error))
         {
+            errorCode = req.error;
             state = State.Error;
             Debug.LogError("Error on downloading setup:\n" + req.error);
-            errorCode = req.error;
             yield break;
         }
         else if (downloadBytes != downloadSize && downloadSize != 0)
@@ -544,7 +544,16 @@ public class UpdaterManager : MonoBehaviour
         }
         PopupsManager.Dialog.Cancel();
 
-        if (!ZipFile.CheckZip(zip))
+        bool zipChecked;
+        try
+        {
+            zipChecked = ZipFile.CheckZip(zip);
+        }
+        catch(ZipException)
+        {
+            zipChecked = false;
+        }
+        if (!zipChecked)
         {
             state = State.Error;
             Debug.LogError("Installation error: downloaded zip is empty");

@@ -118,6 +118,9 @@ public class Server : IDisposable
     readonly HttpListener listener = new HttpListener();
     readonly Dictionary<string, (int status, byte[] body, long headLength)> paths = new Dictionary<string, (int, byte[], long)>();
     public const string SheetPath = "/feeds/download/spreadsheets/Export";
+    /// <summary>While a path is held, a GET of it sends half its body and waits for the release.</summary>
+    public string held;
+    public readonly ManualResetEventSlim release = new ManualResetEventSlim();
 
     public Server()
     {
@@ -151,22 +154,38 @@ public class Server : IDisposable
         {
             HttpListenerContext context;
             try { context = listener.GetContext(); } catch (Exception) { return; }
-            (int status, byte[] body, long headLength) answer;
-            lock (paths)
-                if (!paths.TryGetValue(context.Request.Url.AbsolutePath, out answer))
-                    answer = (404, new byte[0], 0);
-            try
-            {
-                context.Response.StatusCode = answer.status;
-                bool head = context.Request.HttpMethod == "HEAD";
-                context.Response.ContentLength64 = head ? answer.headLength : answer.body.Length;
-                if (!head)
-                    context.Response.OutputStream.Write(answer.body, 0, answer.body.Length);
-                context.Response.Close();
-            }
-            catch (Exception) { }
+            ThreadPool.QueueUserWorkItem(_ => Answer(context));
         }
     }
 
-    public void Dispose() => listener.Close();
+    void Answer(HttpListenerContext context)
+    {
+        (int status, byte[] body, long headLength) answer;
+        lock (paths)
+            if (!paths.TryGetValue(context.Request.Url.AbsolutePath, out answer))
+                answer = (404, new byte[0], 0);
+        try
+        {
+            context.Response.StatusCode = answer.status;
+            bool head = context.Request.HttpMethod == "HEAD";
+            context.Response.ContentLength64 = head ? answer.headLength : answer.body.Length;
+            int half = context.Request.Url.AbsolutePath == held ? answer.body.Length / 2 : answer.body.Length;
+            if (!head)
+                context.Response.OutputStream.Write(answer.body, 0, half);
+            if (!head && half < answer.body.Length)
+            {
+                context.Response.OutputStream.Flush();
+                release.Wait(TimeSpan.FromSeconds(10));
+                context.Response.OutputStream.Write(answer.body, half, answer.body.Length - half);
+            }
+            context.Response.Close();
+        }
+        catch (Exception) { }
+    }
+
+    public void Dispose()
+    {
+        release.Set();
+        listener.Close();
+    }
 }
