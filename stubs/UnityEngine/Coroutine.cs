@@ -61,7 +61,17 @@ namespace UnityEngine
                 return false;
             if (Time.time < resumeAt)
                 return false;
-            return waitingOn == null || !waitingOn.keepWaiting;
+            try
+            {
+                return waitingOn == null || !waitingOn.keepWaiting;
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+                done = true;
+                owner.coroutines.Remove(this);
+                return false;
+            }
         }
 
         /// <summary>Runs the coroutine to its next yield; an exception is logged and ends it.</summary>

@@ -91,6 +91,14 @@ public class Launch : IDisposable
 
     public void Do(string command) => Assert.Equal("", Program.Execute(scene, command));
 
+    /// <summary>F5, and the check it starts run to its end.</summary>
+    public void F5()
+    {
+        Do("key F5");
+        Run(0.05f);
+        RunUntil(() => manager.checkDone, "the check");
+    }
+
     public bool Shown(string path) => scene.Screen().ContainsKey(path);
 
     public void Dispose()

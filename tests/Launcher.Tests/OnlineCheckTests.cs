@@ -33,8 +33,7 @@ public class OnlineCheckTests
         Assert.Equal("This game is not available for your computer at the moment", launch.Status);
 
         launch.server.Sheet(Sheet("4.6.5"));
-        launch.Do("key F5");
-        launch.RunUntil(() => launch.manager.checkDone, "the check");
+        launch.F5();
         Assert.Equal(UpdaterManager.State.Unavailable, launch.manager.state);
         Assert.False(launch.Shown("Game/Options/Install"));
     }
