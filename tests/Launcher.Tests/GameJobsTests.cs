@@ -128,13 +128,14 @@ public class GameJobsTests
     {
         using Launch launch = Installed();
         Assert.Equal("[PLUGINS FOLDER] (disabled)", launch.scene.Screen()["Game/PluginsFolder"]);
+        Directory.CreateDirectory(Path.Combine(launch.folder, "Documents"));
         File.WriteAllText(Path.Combine(launch.GamePath(), "IFSCLQO{a}1rmxh\"`J3\u0015zkqE^gorupscwm w.x5o"), "");
         launch.F5();
         launch.Do("click GameFolder");
         launch.Do("click PluginsFolder");
         string output = launch.output.ToString();
         Assert.Contains("[open] file://" + launch.GamePath() + "\n", output);
-        Assert.Contains("TalleTecGames/IFSCL465/LyokoAPI_UserFile\n", output);
+        Assert.Contains("[open] file://" + Path.Combine(launch.folder, "Documents") + "/TalleTecGames/IFSCL465/LyokoAPI_UserFile\n", output);
 
         launch.Do("click Uninstall");
         launch.Do("click yes");

@@ -28,4 +28,21 @@ public class VersionTests
         Assert.True(Version.CreateFromFullNumber("") == new Version(-1, 0, 0f, 0));
         Assert.True(Version.CreateFromFullNumber("7") == new Version(0, 0, 0f, 0));
     }
+
+    [Fact]
+    public void ShortNumbersBuildsAndTheFormattedNumber()
+    {
+        Assert.Equal("4.6.5", Version.CreateFromShortNumber("465").niceNumber());
+        Assert.True(Version.CreateFromFullNumber("4.6.5.2").IsSameVersionDifferentBuild(Version.CreateFromFullNumber("4.6.5.3")));
+        Assert.False(Version.CreateFromFullNumber("4.6.5.2").IsSameVersionDifferentBuild(Version.CreateFromFullNumber("4.6.5.2")));
+        Assert.Equal("4.6.5<size=25></size> [ build 2 ]", Version.CreateFromFullNumber("4.6.5.2").formattedNumber(25f, false));
+    }
+
+    [Fact]
+    public void DriveAndSheetLinks()
+    {
+        Assert.Equal("https://drive.google.com/uc?export=download&id=abc", Online.GoogleDrive.GetDownloadLink("abc"));
+        Assert.Equal("https://docs.google.com/feeds/download/spreadsheets/Export?includegid=1&key=k&exportFormat=csv&gid=3&id=k",
+            Online.GoogleDrive.GetSheetDownloadLink("k", "3"));
+    }
 }
