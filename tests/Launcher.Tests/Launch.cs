@@ -43,7 +43,7 @@ public class Launch : IDisposable
         Console.SetOut(TextWriter.Synchronized(output));
         Localization.language = "en";
         KolossusVersionManager.launcherDisabled = false;
-        foreach (string field in new[] { "ums", "skipCanClose", "lastRefresh", "_closeAfterPlay" })
+        foreach (string field in new[] { "ums", "skipCanClose", "lastRefresh" })
         {
             FieldInfo f = typeof(WindowManager).GetField(field, BindingFlags.Static | BindingFlags.NonPublic);
             f.SetValue(null, field == "ums" ? new List<UpdaterManager>() : f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
