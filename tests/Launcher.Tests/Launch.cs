@@ -46,7 +46,7 @@ public class Launch : IDisposable
         foreach (string field in new[] { "ums", "skipCanClose", "lastRefresh" })
         {
             FieldInfo f = typeof(WindowManager).GetField(field, BindingFlags.Static | BindingFlags.NonPublic);
-            f.SetValue(null, field == "ums" ? new List<UpdaterManager>() : f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            f.SetValue(null, field == "ums" ? new List<UpdaterManager>() : Activator.CreateInstance(f.FieldType));
         }
     }
 
