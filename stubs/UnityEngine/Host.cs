@@ -42,12 +42,10 @@ namespace UnityEngine
     public static class Screen
     {
         public static Resolution currentResolution { get; internal set; } = new Resolution { width = 1920, height = 1080 };
-        public static int width { get; private set; } = 1024;
         public static int height { get; private set; } = 480;
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
-            Screen.width = width;
             Screen.height = height;
         }
     }
@@ -56,7 +54,6 @@ namespace UnityEngine
     public static class Host
     {
         internal static readonly List<GameObject> gameObjects = new List<GameObject>();
-        internal static readonly List<Object> destroyQueue = new List<Object>();
         static readonly Queue<(KeyCode key, bool press)> keyEvents = new Queue<(KeyCode, bool)>();
 
         public static bool quit { get; internal set; }
@@ -113,9 +110,6 @@ namespace UnityEngine
             }
             Event.current = null;
             RunCoroutines(true);
-            foreach (Object o in destroyQueue.ToArray())
-                Object.DestroyImmediate(o);
-            destroyQueue.Clear();
         }
 
         static void RunCoroutines(bool endOfFrame)
@@ -134,7 +128,6 @@ namespace UnityEngine
                 if (go.transform.parent == null)
                     go.DestroyNow();
             gameObjects.Clear();
-            destroyQueue.Clear();
             keyEvents.Clear();
             Input.held.Clear();
             Time.time = 0;

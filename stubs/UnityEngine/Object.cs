@@ -26,11 +26,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => o != null;
 
-        public static void Destroy(Object obj)
-        {
-            if (obj != null)
-                Host.destroyQueue.Add(obj);
-        }
         public static void DestroyImmediate(Object obj)
         {
             if (obj is GameObject go)
