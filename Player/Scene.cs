@@ -30,6 +30,8 @@ public class Scene
     {
         Button button = parent.AddButton(name, labelKey == null ? "" : Localization.getPatchkit(labelKey));
         button.onClick.AddListener(onClick);
+        if (labelKey != null)
+            button.GetComponentInChildren<TMP_Text>().gameObject.AddComponent<TranslatedLabel>().key = labelKey;
         return button;
     }
 
@@ -178,4 +180,12 @@ public class Scene
         }
         return lines;
     }
+}
+
+/// <summary>A fixed label of the scene that follows the language.</summary>
+public class TranslatedLabel : MonoBehaviour
+{
+    public string key;
+
+    void UpdateTranslations() => GetComponent<TMP_Text>().text = Localization.getPatchkit(key);
 }

@@ -38,6 +38,9 @@ public class PasswordPopup : MonoBehaviour
 
     public void Check()
     {
+        // An empty answer is no answer: the manager would go on waiting with no popup left.
+        if (input.text == "")
+            return;
         gameObject.SetActive(false);
         manager.PassCheck(input.text);
     }

@@ -78,6 +78,9 @@ public class InstallTests
         launch.Do("click Validate");
         launch.RunUntil(() => launch.Shown("Password/Error"), "the password error");
         Assert.Equal("Password mismatch", launch.scene.Screen()["Password/Error"]);
+        launch.Do("click Validate");
+        launch.Run(0.2f);
+        Assert.True(launch.Shown("Password/Input"));
         launch.Do("type secret");
         launch.Do("click Validate");
         Installed(launch);

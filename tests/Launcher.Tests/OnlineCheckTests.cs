@@ -122,5 +122,6 @@ public class OnlineCheckTests
         launch.Do("language fr");
         Assert.StartsWith("Ce jeu n'est pas installé sur votre ordinateur", launch.Status);
         Assert.Equal("[INSTALLER] (default)", launch.scene.Screen()["Game/Options/Install"]);
+        Assert.Equal("[DOSSIER D'INSTALLATION] (disabled)", launch.scene.Screen()["Game/GameFolder"]);
     }
 }
