@@ -181,6 +181,7 @@ public class UpdaterManager : MonoBehaviour
     public DateTime installStart;
     public string errorCode;
     protected Task task;
+    private readonly object extraction = new object();
 
     #region isDone
     public bool checkDone;
@@ -555,6 +556,8 @@ public class UpdaterManager : MonoBehaviour
         }
         if (!zipChecked)
         {
+            if (Directory.Exists(gamePath + "_old"))
+                Directory.Move(gamePath + "_old", gamePath);
             state = State.Error;
             Debug.LogError("Installation error: downloaded zip is empty");
             installationLaunched = false;
@@ -588,7 +591,8 @@ public class UpdaterManager : MonoBehaviour
         yield return new WaitForEndOfFrame();
         yield return Ninja.JumpBack;
 
-        ZipUtil.UnzipWithPass(zip, pathSave, pass, UpdateInstallProgress);
+        lock (extraction)
+            ZipUtil.UnzipWithPass(zip, pathSave, pass, UpdateInstallProgress);
 
         yield return Ninja.JumpToUnity;
         if(Directory.Exists(gamePath + "_old"))
@@ -625,6 +629,7 @@ public class UpdaterManager : MonoBehaviour
 
     public void UpdateInstallProgress(object sender, ExtractProgressEventArgs e)
     {
+        e.Cancel = !installationLaunched;
         if (e.EventType == ZipProgressEventType.Extracting_BeforeExtractEntry)
         {
             downloadPercentage_threadSafe = ((int)((e.EntriesExtracted*1f / e.EntriesTotal*1f) * 100)); // Extraction ratio
@@ -1191,6 +1196,8 @@ public class UpdaterManager : MonoBehaviour
     public void CancelInstallation()
     {
         StopAllCoroutines();
+        installationLaunched = false; // stops the extraction; the lock waits for it before the previous install is restored
+        lock (extraction) { }
         CancelPassword();
     }
 
@@ -1199,8 +1206,8 @@ public class UpdaterManager : MonoBehaviour
     #region State side effect
     public void StateDownloading()
     {
-        DownloadUpdate();
         state = State.Downloading;
+        DownloadUpdate();
     }
 
     public void StateInstalling()

@@ -28,7 +28,10 @@ public class UpdaterTextController : MonoBehaviour
         thisText = GetComponent<TMP_Text>();
 
         if (thisText == null)
+        {
             enabled = false;
+            return;
+        }
 
         if (linkedManager != null)
         {

@@ -50,14 +50,14 @@ public class Version
         else if (num >= -999 && num <= 999) //version X.XXD
         {
             num1 = num / 100;
-            num2 = num % 100;
+            num2 = num % 100 / 10;
             num3 = num % 10;
         }
         else if (num >= -9999 && num <= 9999) //version X.XX.X.X (build)
         {
             num1 = num / 1000;
-            num2 = (num - (1000 * num1)) / 10;
-            num3 = (num - (1000 * num1) - (100 * num2)) / 100;
+            num2 = (num - (1000 * num1)) / 100;
+            num3 = (num - (1000 * num1) - (100 * num2)) / 10;
             num4 = (int)(num - (1000 * num1) - (100 * num2) - (10f * num3));
         }
         else
@@ -102,7 +102,7 @@ public class Version
         int num1 = 0;
         int num2 = 0;
         float num3 = 0;
-        int num4 = -1;
+        int num4 = 0;
 
         if (no >= -99 && no <= 99) //version XX.XD
         {
@@ -119,8 +119,8 @@ public class Version
         else if (no >= -9999 && no <= 9999) //version X.XX.X.X (build)
         {
             num1 = (int)(no / 1000);
-            num2 = (int)((no - (1000 * num1)) / 10);
-            num3 = (int)((no - (1000 * num1) - (100 * num2)) / 100);
+            num2 = (int)((no - (1000 * num1)) / 100);
+            num3 = (int)((no - (1000 * num1) - (100 * num2)) / 10);
             num4 = (int)(no - (1000 * num1) - (100 * num2) - (10f * num3));
         }
         else
@@ -140,10 +140,7 @@ public class Version
         unchecked // Overflow is fine, just wrap
         {
             int hash = 17;
-            hash = hash * 23 + this.num1.GetHashCode();
-            hash = hash * 23 + this.num2.GetHashCode();
-            hash = hash * 23 + this.num3.GetHashCode();
-            hash = hash * 23 + this.num4.GetHashCode();
+            hash = hash * 23 + this.number.GetHashCode();
             return hash;
         }
     }
@@ -172,7 +169,7 @@ public class Version
 
     public static bool operator ==(Version a, Version b)
     {
-        return a.number == b.number;
+        return a is null || b is null ? ReferenceEquals(a, b) : a.number == b.number;
     }
     public static bool operator !=(Version a, Version b)
     {

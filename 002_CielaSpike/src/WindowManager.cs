@@ -366,7 +366,7 @@ public class WindowManager : MonoBehaviour
                 else //Resolution is lower than 1024x480
                 {
                     int downscale = 1; //There is no scaling
-                    for (downscale = 1; res.width - PADDING <= constantWidth / downscale && res.height - PADDING <= constantWidth / downscale; downscale++) ;
+                    for (downscale = 1; res.width - PADDING <= constantWidth / downscale && res.height - PADDING <= constantHeight / downscale; downscale++) ;
                     screenWidth = constantWidth / downscale;
                     screenHeight = constantHeight / downscale;
                 }

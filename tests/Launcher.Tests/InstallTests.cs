@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Ionic.Zip;
 using Xunit;
 
@@ -10,7 +11,7 @@ public class InstallTests
     static readonly string resources = Path.Combine(AppContext.BaseDirectory, "Resources");
 
     /// <summary>A game's zip: its data folder, version file and executable, and what is asked besides.</summary>
-    public static byte[] GameZip(string version, string password = null, int padding = 0, bool pictures = false)
+    public static byte[] GameZip(string version, string password = null, int padding = 0, bool pictures = false, int files = 0)
     {
         using var zip = new ZipFile { Password = password };
         zip.AddEntry("IFSCL" + Launch.DataFolder + "/data.txt", "data " + version);
@@ -18,6 +19,8 @@ public class InstallTests
         zip.AddEntry("IFSCL.exe", "#!/bin/sh\nsleep 2\n");
         if (padding > 0)
             zip.AddEntry("padding.bin", new byte[padding]).CompressionLevel = Ionic.Zlib.CompressionLevel.None;
+        for (int i = 0; i < files; i++)
+            zip.AddEntry("files/" + i, new byte[100]);
         if (pictures)
         {
             zip.AddEntry("IFSCL" + Launch.DataFolder + "jjntG%~th", File.ReadAllBytes(Path.Combine(resources, "iconIFSCL.png")));
@@ -143,6 +146,21 @@ public class InstallTests
     }
 
     [Fact]
+    public void CancelWhileExtractingStopsItAndRestoresThePreviousInstall()
+    {
+        using Launch launch = Ready(GameZip("4.6.5", files: 4000), installed: "4.6.4");
+        launch.Do("click Update");
+        string files = Path.Combine(launch.GamePath(), "files");
+        launch.RunUntil(() => Directory.Exists(files) && Directory.GetFiles(files).Length > 1000, "the extraction");
+        launch.Do("click Options/Cancel");
+        launch.Do("click yes");
+        launch.RunUntil(() => launch.manager.state == UpdaterManager.State.Obsolete, "the check again");
+        Thread.Sleep(300);
+        Assert.False(Directory.Exists(files));
+        Assert.Equal("4.6.4", File.ReadAllText(Path.Combine(launch.GamePath(), "IFSCL" + Launch.VersionFile)));
+    }
+
+    [Fact]
     public void AMissingZipIsAnErrorWithItsCode()
     {
         using Launch launch = Ready(GameZip("4.6.5"));
@@ -171,5 +189,16 @@ public class InstallTests
         launch.Do("click Install");
         launch.RunUntil(() => launch.manager.state == UpdaterManager.State.Error, "the error");
         Assert.False(Directory.Exists(launch.GamePath()));
+    }
+
+    [Fact]
+    public void AFileThatIsNoZipKeepsTheInstalledGame()
+    {
+        using Launch launch = Ready(new byte[5000], installed: "4.6.4");
+        launch.Do("click Update");
+        launch.RunUntil(() => launch.manager.state == UpdaterManager.State.Error, "the error");
+        Assert.Equal("4.6.4", File.ReadAllText(Path.Combine(launch.GamePath(), "IFSCL" + Launch.VersionFile)));
+        launch.F5();
+        Assert.Equal(UpdaterManager.State.Obsolete, launch.manager.state);
     }
 }

@@ -20,6 +20,7 @@ public class VersionTests
         Assert.True(Version.CreateFromFullNumber("4.6.5.2") > Version.CreateFromFullNumber("4.6.5.1"));
         Assert.True(Version.CreateFromFullNumber("4.6.5") == Version.CreateFromFullNumber("4.6.5.0"));
         Assert.False(Version.CreateFromFullNumber("5.0.0") <= Version.CreateFromFullNumber("4.9.9"));
+        Assert.False(Version.CreateFromFullNumber("4.6.5") == null);
     }
 
     [Fact]
@@ -33,6 +34,10 @@ public class VersionTests
     public void ShortNumbersBuildsAndTheFormattedNumber()
     {
         Assert.Equal("4.6.5", Version.CreateFromShortNumber("465").niceNumber());
+        Assert.True(Version.CreateFromShortNumber("465") == Version.CreateFromFullNumber("4.6.5"));
+        Assert.Equal("4.6.5 [ build 2 ]", Version.CreateFromShortNumber("4652").niceNumber(false));
+        Assert.Equal("4.6.5.0", new Version(465).fullNumber);
+        Assert.Equal("4.6.5.2", new Version(4652).fullNumber);
         Assert.True(Version.CreateFromFullNumber("4.6.5.2").IsSameVersionDifferentBuild(Version.CreateFromFullNumber("4.6.5.3")));
         Assert.False(Version.CreateFromFullNumber("4.6.5.2").IsSameVersionDifferentBuild(Version.CreateFromFullNumber("4.6.5.2")));
         Assert.Equal("4.6.5<size=25></size> [ build 2 ]", Version.CreateFromFullNumber("4.6.5.2").formattedNumber(25f, false));
