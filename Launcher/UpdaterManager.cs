@@ -43,7 +43,7 @@ public class UpdaterManager : MonoBehaviour
 
     public void SwitchTo(string newGameName)
     {
-        if (canClose != 0)
+        if (canClose != CanClose.No)
             return;
         Game newGame = Game.Nothing;
         if (!Enum.TryParse(newGameName, out newGame))
@@ -166,7 +166,7 @@ public class UpdaterManager : MonoBehaviour
         set
         {
             progressBar.fillAmount = value / 100;
-            if (canClose != 0)
+            if (canClose != CanClose.No)
                 updateDownloadDataCallback.Invoke();
         }
     }
@@ -411,9 +411,7 @@ public class UpdaterManager : MonoBehaviour
             downloadPercentage = (int)(req.downloadProgress * 100); // Downloaded ratio
             if (downloadSize == 0) // If the downloaded size isn't indicated in the HTTP header, it refreshes it
             {
-                int s = 0;
-                int.TryParse(req.GetResponseHeader("Content-Length"), out s);
-                downloadSize = s;
+                int.TryParse(req.GetResponseHeader("Content-Length"), out downloadSize);
             }
             CalculateRemainingTime(); // It calculates the download remaining time
             yield return null;
@@ -424,9 +422,7 @@ public class UpdaterManager : MonoBehaviour
         downloadPercentage = (int)(req.downloadProgress * 100); // Downloaded ratio
         if (downloadSize == 0) // If the downloaded size isn't indicated in the HTTP header, it refreshes it
         {
-            int s = 0;
-            int.TryParse(req.GetResponseHeader("Content-Length"), out s);
-            downloadSize = s;
+            int.TryParse(req.GetResponseHeader("Content-Length"), out downloadSize);
         }
         Debug.Log("Download finished at: " + downloadPercentage + "% " + (downloadBytes / 1048576) + "MB (" + downloadBytes + " bytes) / " + (downloadSize / 1048576) + "MB (" + downloadSize + " bytes) after " + (System.DateTime.Now - downloadStart).ToHMSString());
         if (req.responseCode != 200) // Verification of server HTTP response
@@ -632,7 +628,7 @@ public class UpdaterManager : MonoBehaviour
         e.Cancel = !installationLaunched;
         if (e.EventType == ZipProgressEventType.Extracting_BeforeExtractEntry)
         {
-            downloadPercentage_threadSafe = ((int)((e.EntriesExtracted*1f / e.EntriesTotal*1f) * 100)); // Extraction ratio
+            downloadPercentage_threadSafe = (int)(e.EntriesExtracted*1f / e.EntriesTotal * 100); // Extraction ratio
         }
     }
 
@@ -1014,7 +1010,7 @@ public class UpdaterManager : MonoBehaviour
         GameFolder.Refresh();
         LAPIButton.Refresh();
 
-        gameSwitchTabs.RefreshAvailability(canClose==0);
+        gameSwitchTabs.RefreshAvailability(canClose==CanClose.No);
     }
 
     public string GetGamePath()

@@ -15,7 +15,7 @@ public class Version
             + this.num2.ToString()
             + "."
             + ((int)num3).ToString()
-            + "<size=" + decimalSize + ">" + ((num3 - (float)((int)num3)).ToString()).Substring(1) + "</size>"
+            + "<size=" + decimalSize + ">" + ((num3 - (int)num3).ToString()).Substring(1) + "</size>"
             + (!isPublic ? " [ build " + this.num4 + " ]" : "");
     }
     public string niceNumber(bool isPublic = true)

@@ -120,7 +120,7 @@ public class WindowManager : MonoBehaviour
 
     public static void PromptQuitPopup()
     {
-        if (CantCloseCode() == 1)
+        if (CantCloseCode() == (int)UpdaterManager.CanClose.Download)
             PopupsManager.Dialog.Show(DialogPopup.Type.QuitDownload);
         else
             PopupsManager.Dialog.Show(DialogPopup.Type.QuitInstall);
@@ -314,7 +314,7 @@ public class WindowManager : MonoBehaviour
         if (focus)
             Setup();
 
-        background.color = focus ? (Color)new Color32(53, 53, 53, 255) : new Color32(18, 18, 18, 255);
+        background.color = focus ? new Color32(53, 53, 53, 255) : new Color32(18, 18, 18, 255);
 
         windowHasFocus = focus;
     }
