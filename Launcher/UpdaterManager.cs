@@ -253,9 +253,9 @@ public class UpdaterManager : MonoBehaviour
 
     private void Awake()
     {
-        var lStringList = new List<string>(Enum.GetNames(typeof(Game)));
-        lStringList.RemoveAt(0);
-        if (lStringList.Count >= 1)
+        var gameNames = new List<string>(Enum.GetNames(typeof(Game)));
+        gameNames.RemoveAt(0);
+        if (gameNames.Count >= 1)
         {
             gameName = Game.IFSCL;
         }
@@ -265,7 +265,7 @@ public class UpdaterManager : MonoBehaviour
             DestroyImmediate(this);
             return;
         }
-        gameSwitchTabs.Setup(lStringList, s => { if (this != null) SwitchTo(s); });
+        gameSwitchTabs.Setup(gameNames, s => { if (this != null) SwitchTo(s); });
         ReloadDefaultIcons();
     }
 
@@ -983,9 +983,9 @@ public class UpdaterManager : MonoBehaviour
     {
         bool updateAvailable = !(onlineVersion == new Version(-1, 0, 0f, 0))
             && !(updateURL == "");
-        bool itf = gameInstalled;
+        bool installed = gameInstalled;
         optionsCarrousel.SwitchInstall(state == State.Uninstalled
-            && !itf
+            && !installed
             && updateAvailable);
         optionsCarrousel.SwitchUpdate(state == State.Obsolete
             && updateAvailable);
@@ -996,16 +996,16 @@ public class UpdaterManager : MonoBehaviour
             && state != State.Obsolete
             && state != State.Downloading
             && state != State.Installing
-            && itf
+            && installed
             && updateAvailable);
         optionsCarrousel.SwitchUninstall(state != State.Uninstalled
             && state != State.Downloading
             && state != State.Installing
-            && itf);
+            && installed);
         optionsCarrousel.SwitchCancel(state == State.Downloading
             || state == State.Installing);
         playButton.interactable = state != State.Installing
-            && itf;
+            && installed;
 
         GameFolder.Refresh();
         LAPIButton.Refresh();
