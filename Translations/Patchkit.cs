@@ -1220,7 +1220,7 @@ namespace Translations
             /// runtime then runs the field initializer right before the first access to a member of
             /// NestedDB, and not at some earlier point of its own choosing.
             /// </summary>
-            static NestedDB() { } // Empty explicit static constructor means beforefieldinit.
+            static NestedDB() { } // Empty explicit static constructor: not beforefieldinit.
 
             /// <summary>
             /// The runtime runs a static initializer only once, even with several threads, so the
